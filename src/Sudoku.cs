@@ -306,6 +306,41 @@ namespace sudoku // класс судоку
         }
         public int[] NakedCouple()
         {
+            for (int i = 0; i < 9; i++)
+            {
+                for (int j = 0; j < 9; j++)
+                {
+                    if (field[i, j].Value != 0)
+                        continue;
+                    List<int> values = PossibleValues(i, j);
+                    // u: 0 - row, 1 - column, 2 - box; the digits of a couple (two other cells of the
+                    // unit with the same two candidates) are removed from this cell's candidates.
+                    for (int u = 0; u < 3; u++)
+                    {
+                        List<List<int>> couples = new List<List<int>>();
+                        for (int k = 0; k < 9; k++)
+                        {
+                            int x = u == 0 ? i : u == 1 ? k : i - i % 3 + k / 3;
+                            int y = u == 0 ? k : u == 1 ? j : j - j % 3 + k % 3;
+                            if (x == i && y == j)
+                                continue;
+                            List<int> tempValues = PossibleValues(x, y);
+                            if (tempValues != null && tempValues.Count == 2)
+                                couples.Add(tempValues);
+                        }
+                        foreach (List<int> couple in couples)
+                        {
+                            if (couples.Count(c => c.SequenceEqual(couple)) > 1)
+                                values.RemoveAll(couple.Contains);
+                        }
+                    }
+                    if (values.Count == 1)
+                    {
+                        field[i, j].Value = values.First();
+                        return new int[] { i, j };
+                    }
+                }
+            }
             return null;
         }
         /// <summary>
