@@ -166,7 +166,7 @@ namespace sudoku // класс судоку
         {
             if (!(x <= 8 && x >= 0 && y <= 8 && y >= 0))
                 return 2;
-            else if (value < 0 || value > 9)
+            else if (value < 1 || value > 9)
                 return 3;
             else if (field[x, y].basis == true)
                 return 4;
