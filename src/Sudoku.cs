@@ -137,7 +137,7 @@ namespace sudoku // класс судоку
         {
             // Returns null for a filled cell, so callers must test for null or check the cell
             // first.
-            if (!(x >= 0 && x <= 8 && y >= 0) || y > 8)
+            if (!(x >= 0 && x <= 8 && y >= 0 && y <= 8))
             throw new ArgumentOutOfRangeException("");
             if (field[x, y].Value != 0)
                 return null;
